@@ -6,8 +6,6 @@
  * fields and then call Save. Load reads through a binder that limits which types may be rebuilt.
  */
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.SocialPlatforms;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
