@@ -1,0 +1,52 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+// The scripts keep static instances, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// A player on the example's scenes, as its commands drive it.
+static class Play
+{
+    // A fresh start on the scene, saving in a new folder unless one is given.
+    public static void Start(string scene = "Menu", string folder = null)
+    {
+        PlayerLoop.Quit();
+        Application.persistentDataPath = folder ?? Directory.CreateTempSubdirectory().FullName;
+        Random.InitState(1);
+        Scenes.Register();
+        Program.Open(scene);
+    }
+
+    // Commands as the example reads them, separated by ';'; returns what they print.
+    public static string Do(string commands)
+    {
+        StringWriter output = new StringWriter();
+        Program.Play(new StringReader(commands.Replace(';', '\n')), output);
+        return output.ToString();
+    }
+
+    public static T Find<T>(string name) where T : class
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    public static string Text(string name)
+    {
+        return Find<UnityEngine.UI.Text>(name).text;
+    }
+
+    public static T[] All<T>() where T : class
+    {
+        return Object.FindObjectsOfType<T>();
+    }
+
+    // Runs until the condition holds, for at most the given seconds.
+    public static void Until(System.Func<bool> condition, float seconds = 120)
+    {
+        for (int frames = 0; !condition() && frames < seconds * 50; frames++)
+        {
+            PlayerLoop.Run(0.02f);
+        }
+    }
+}
