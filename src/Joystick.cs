@@ -33,9 +33,9 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             pos.y = (pos.y / bgImage.rectTransform.sizeDelta.y);
 
             inputVector = new Vector3(pos.x, 0, pos.y);
-            // Beyond a length of about 0.65 (0.42249995 is 0.65 squared, compared here with the
+            // Beyond a length of 0.65 (0.42249995 is 0.65 squared, compared with the squared
             // length), the vector is capped at 1/1.5, about 0.667, so the knob stays near the rim.
-            inputVector = (inputVector.magnitude > 0.42249995f) ? inputVector.normalized/1.5f : inputVector;
+            inputVector = (inputVector.sqrMagnitude > 0.42249995f) ? inputVector.normalized/1.5f : inputVector;
 
             joystickImg.rectTransform.anchoredPosition = new Vector3(inputVector.x * (bgImage.rectTransform.sizeDelta.x / 2), inputVector.z * (bgImage.rectTransform.sizeDelta.y / 2));
         }

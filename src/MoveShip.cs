@@ -216,7 +216,7 @@ public class MoveShip : MonoBehaviour
         if (CShip04 != null) { CShip04.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z)); }
     }
     /// <summary>
-    /// Counts fireTimer down. When it runs out, Random.Range(1, 4) rolls 1, 2 or 3 and the matching
+    /// Counts fireTimer down. When it runs out, Random.Range(1, 5) rolls 1 to 4 and the matching
     /// pair fires. A roll equal to the last one returns before the timer is reset, so the ship
     /// rolls again on the next physics step.
     /// </summary>
@@ -225,7 +225,7 @@ public class MoveShip : MonoBehaviour
         fireTimer -= Time.deltaTime;
         if (fireTimer <= 0)
         {
-            fireCannonNumber = Random.Range(1, 4);
+            fireCannonNumber = Random.Range(1, 5);
             if (fireCannonNumber == fireCannonNumberTemp)
             {
                 return;
