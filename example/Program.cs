@@ -86,7 +86,7 @@ public static class Program
         {
             Vector3 aim = cannon.transform.forward;
             output.WriteLine(string.Format(CultureInfo.InvariantCulture, "bars: health {0:F2}, kills {1:F2}", health.transform.localScale.x, kills.transform.localScale.x));
-            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "cannon: yaw {0:F1}, pitch {1:F1}", Math.Atan2(aim.x, aim.z) * 180 / Math.PI, -Math.Asin(aim.y) * 180 / Math.PI));
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "cannon: yaw {0:F1}, pitch {1:F1}", Math.Atan2(aim.x, aim.z) * 180 / Math.PI, (0 - Math.Asin(aim.y)) * 180 / Math.PI));
         }
         foreach (Collider body in UnityEngine.Object.FindObjectsOfType<Collider>().Where(body => body.tag != "Weapon"))
         {

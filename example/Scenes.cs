@@ -255,7 +255,7 @@ public static class Scenes
     }
 
     // Serialized fields, private ones too, given as name and value pairs.
-    static void Set(object script, params object[] fields)
+    public static void Set(object script, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
         {

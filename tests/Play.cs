@@ -41,6 +41,18 @@ static class Play
         return Object.FindObjectsOfType<T>();
     }
 
+    // Yaw and pitch of the object's forward axis, in whole degrees.
+    public static (double, double) Angles(string name)
+    {
+        Vector3 forward = GameObject.Find(name).transform.forward;
+        return (System.Math.Round(System.Math.Atan2(forward.x, forward.z) * 180 / System.Math.PI), System.Math.Round(-System.Math.Asin(forward.y) * 180 / System.Math.PI));
+    }
+
+    public static bool Shown(string panel)
+    {
+        return Scenes.panels.Find(shown => shown.name == panel).activeInHierarchy;
+    }
+
     // Runs until the condition holds, for at most the given seconds.
     public static void Until(System.Func<bool> condition, float seconds = 120)
     {

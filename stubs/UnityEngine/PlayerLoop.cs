@@ -124,6 +124,7 @@ namespace UnityEngine
             pendingScene = null;
             Input.axes.Clear();
             Time.timeScale = 1;
+            Time.scaledTime = Time.unscaledTime = 0;
         }
 
         // A pointer event at the given screen point, or at the object's own position.
