@@ -8,11 +8,27 @@ using UnityEngine;
 // A player on the example's scenes, as its commands drive it.
 static class Play
 {
+    // The saves of the last run are cleared when this run begins.
+    static readonly string saves = Path.Combine(Path.GetTempPath(), "naval-defence-tests");
+
+    static Play()
+    {
+        if (Directory.Exists(saves))
+        {
+            Directory.Delete(saves, true);
+        }
+    }
+
+    public static string NewFolder()
+    {
+        return Directory.CreateDirectory(Path.Combine(saves, System.Guid.NewGuid().ToString())).FullName;
+    }
+
     // A fresh start on the scene, saving in a new folder unless one is given.
     public static void Start(string scene = "Menu", string folder = null)
     {
         PlayerLoop.Quit();
-        Application.persistentDataPath = folder ?? Directory.CreateTempSubdirectory().FullName;
+        Application.persistentDataPath = folder ?? NewFolder();
         Random.InitState(1);
         Scenes.Register();
         Program.Open(scene);

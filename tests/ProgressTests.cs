@@ -26,7 +26,7 @@ public class ProgressTests
     [Fact]
     public void SaveHoldingAForeignTypeIsRefusedAndCountsAsAFirstStart()
     {
-        string folder = Directory.CreateTempSubdirectory().FullName;
+        string folder = Play.NewFolder();
         using (FileStream file = File.Create(folder + "/GameData.dat"))
         {
             new BinaryFormatter().Serialize(file, new System.Collections.Generic.List<int> { 500 });
