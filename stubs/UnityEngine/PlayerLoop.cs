@@ -40,6 +40,7 @@ namespace UnityEngine
         // its scripts in the order they were made.
         public static void Load(string name)
         {
+            System.Action build = scenes[name];
             foreach (GameObject go in objects.ToArray())
             {
                 if (!Root(go).kept)
@@ -48,7 +49,7 @@ namespace UnityEngine
                 }
             }
             scene = name;
-            scenes[name]();
+            build();
             Wake();
         }
 
