@@ -46,16 +46,20 @@ public class EnemyTests
         for (int frame = 0; frame < 200 * 50; frame++)
         {
             PlayerLoop.Run(0.02f);
-            ships.AddRange(Play.All<MoveShip>().Where(seen.Add).Select(ship => ship.gameObject.name));
+            foreach (MoveShip ship in Play.All<MoveShip>().Where(seen.Add))
+            {
+                ships.Add(ship.gameObject.name);
+                Object.Destroy(ship.gameObject);
+            }
             boats.AddRange(Play.All<MoveZodiac>().Where(seen.Add).Select(boat => boat.transform.position.x.ToString()));
         }
-        Assert.True(ships.Count > 1);
+        Assert.InRange(ships.Count, 2, 9);
         Assert.InRange(boats.Count, 2, 12);
         Assert.All(ships.Zip(ships.Skip(1)).Concat(boats.Zip(boats.Skip(1))), pair => Assert.NotEqual(pair.First, pair.Second));
     }
 
     [Fact]
-    public void ShipStopsTurnsFiresAndSinksUnderFourHits()
+    public void ShipStopsTurnsFiresAndSinksUnderTheCannonsDamage()
     {
         Play.Start("Level1");
         Play.Until(() => Play.All<MoveShip>().Any());
@@ -64,19 +68,22 @@ public class EnemyTests
         Play.Do("wait 1");
         Assert.Equal(z - 8, ship.position.z, 1);
         GameObject bar = ship.GetChild(5).gameObject, turret = ship.GetChild(1).gameObject;
+        ParticleSystem wake = ship.GetChild(0).GetComponent<ParticleSystem>();
+        Play.Until(() => !wake.isPlaying);
+        Assert.InRange(Vector3.Distance(ship.position, Vector3.zero), 159, 220);
+        float stopped = Time.time;
         Assert.False(bar.activeSelf);
         Play.Until(() => bar.activeSelf);
-        Assert.InRange(Vector3.Distance(ship.position, Vector3.zero), 159, 220);
-        Assert.False(ship.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(92 / 30f, Time.time - stopped, 1);
         Assert.Equal(-1, ship.forward.z, 2);
         Assert.Equal(1, Vector3.Dot(turret.transform.forward, (Vector3.zero - turret.transform.position).normalized), 4);
-        Play.Until(() => Play.All<STail>().Any(shell => Vector3.Distance(shell.transform.position, ship.position) < 15), 6);
-        Assert.Contains(Play.All<STail>(), shell => Vector3.Distance(shell.transform.position, ship.position) < 15);
+        Assert.True(Play.Until(() => Play.All<STail>().Any(shell => Vector3.Distance(shell.transform.position, ship.position) < 15), 6));
 
+        Base.instance.gameCannonDmg = 2;
         Aim(ship.position);
         Play.Do("click Fire;wait 2");
-        Assert.Equal(0.75f, bar.transform.GetChild(0).localScale.x);
-        Play.Do("click Fire;wait 1;click Fire;wait 1;click Fire;wait 2");
+        Assert.Equal(0.5f, bar.transform.GetChild(0).localScale.x);
+        Play.Do("click Fire;wait 2");
         Assert.Equal(1, PlayerPrefs.GetInt("Result"));
         Assert.False(bar.activeSelf);
         Assert.Equal(ship.position + ship.rotation * new Vector3(5, 1, 0), GameObject.Find("Fire(Clone)").transform.position);
@@ -98,21 +105,17 @@ public class EnemyTests
         for (int frame = 0; frame < 150 * 50; frame++)
         {
             PlayerLoop.Run(0.02f);
-            foreach (STail shell in Play.All<STail>().Where(seen.Add))
+            int[] volley = Play.All<STail>().Where(seen.Add)
+                .Select(shell => Enumerable.Range(1, 4).FirstOrDefault(t => Vector3.Distance(ship.GetChild(t).position, shell.transform.position) < 7))
+                .Where(pair => pair > 0).ToArray();
+            if (volley.Length > 0)
             {
-                int turret = Enumerable.Range(1, 4).OrderBy(t => Vector3.Distance(ship.GetChild(t).position, shell.transform.position)).First();
-                if (Vector3.Distance(ship.GetChild(turret).position, shell.transform.position) < 8 && (pairs.Count % 2 == 1 || pairs.LastOrDefault() != turret))
-                {
-                    pairs.Add(turret);
-                }
+                Assert.Equal(new[] { volley[0], volley[0] }, volley);
+                pairs.Add(volley[0]);
             }
         }
         Assert.Equal(new[] { 1, 2, 3, 4 }, pairs.Distinct().OrderBy(pair => pair));
-        for (int volley = 2; volley < pairs.Count; volley += 2)
-        {
-            Assert.Equal(pairs[volley], pairs[volley + 1]);
-            Assert.NotEqual(pairs[volley - 1], pairs[volley]);
-        }
+        Assert.All(pairs.Zip(pairs.Skip(1)), pair => Assert.NotEqual(pair.First, pair.Second));
     }
 
     [Fact]
@@ -124,7 +127,10 @@ public class EnemyTests
         float z = ship.position.z;
         Play.Do("wait 1");
         Assert.Equal(z - 10, ship.position.z, 1);
-        Play.Until(() => Play.All<STail>().Count(shell => Vector3.Distance(shell.transform.position, ship.position) < 10) == 2);
+        Transform turret = ship.GetChild(0);
+        System.Func<STail[]> volley = () => Play.All<STail>().Where(shell => Vector3.Distance(shell.transform.position, turret.position) < 8).ToArray();
+        Assert.True(Play.Until(() => volley().Any()));
+        Assert.Equal(new[] { 100.0, 100 }, volley().Select(shell => System.Math.Round(shell.GetComponent<Rigidbody>().velocity.magnitude)));
         Assert.InRange(Vector3.Distance(ship.position, Vector3.zero), 79, 140);
 
         Aim(ship.position);
@@ -145,12 +151,13 @@ public class EnemyTests
         Play.Do("wait 0.5");
         Assert.Equal(z - 20, boat.position.z, 0);
         Assert.Equal(0, boat.forward.z, 4);
-        Play.Until(() => Play.All<ZTail>().Any(), 10);
+        Assert.True(Play.Until(() => Play.All<ZTail>().Any(), 10));
         Assert.InRange(Vector3.Distance(boat.position, Vector3.zero), 50, 100);
         Play.Until(() => Vector3.Distance(boat.position, Vector3.zero) < 35, 10);
         Assert.NotEqual(0, boat.forward.z, 2);
-        Play.Until(() => !boat, 20);
-        Assert.False(boat);
+        float x = 0;
+        Play.Until(() => { x = boat ? boat.position.x : x; return !boat; }, 20);
+        Assert.InRange(System.Math.Abs(x), 50, 50.5);
         Assert.Equal(0, PlayerPrefs.GetInt("Result"));
     }
 

@@ -69,12 +69,13 @@ static class Play
         return Scenes.panels.Find(shown => shown.name == panel).activeInHierarchy;
     }
 
-    // Runs until the condition holds, for at most the given seconds.
-    public static void Until(System.Func<bool> condition, float seconds = 120)
+    // Runs until the condition holds, for at most the given seconds; tells whether it held.
+    public static bool Until(System.Func<bool> condition, float seconds = 120)
     {
         for (int frames = 0; !condition() && frames < seconds * 50; frames++)
         {
             PlayerLoop.Run(0.02f);
         }
+        return condition();
     }
 }
