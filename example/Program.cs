@@ -88,9 +88,22 @@ public static class Program
             output.WriteLine(string.Format(CultureInfo.InvariantCulture, "bars: health {0:F2}, kills {1:F2}", health.transform.localScale.x, kills.transform.localScale.x));
             output.WriteLine(string.Format(CultureInfo.InvariantCulture, "cannon: yaw {0:F1}, pitch {1:F1}", Math.Atan2(aim.x, aim.z) * 180 / Math.PI, (0 - Math.Asin(aim.y)) * 180 / Math.PI));
         }
+        GameObject knob = GameObject.Find("Knob"), water = GameObject.Find("Water");
+        if (knob)
+        {
+            Vector2 at = knob.GetComponent<Image>().rectTransform.anchoredPosition;
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "knob at {0:F1}, {1:F1}", at.x, at.y));
+        }
+        if (water)
+        {
+            Vector4 offset = water.GetComponent<Renderer>().sharedMaterial.GetVector("_WaveOffset");
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "water: wave offset ({0:F3}, {1:F3}, {2:F3}, {3:F3})", offset.x, offset.y, offset.z, offset.w));
+        }
         foreach (Collider body in UnityEngine.Object.FindObjectsOfType<Collider>().Where(body => body.tag != "Weapon"))
         {
-            output.WriteLine(body.gameObject.name + " " + body.tag + " at " + body.transform.position);
+            // An enemy ship's health bar, while its canvas is shown.
+            Transform canvas = Enumerable.Range(0, body.transform.childCount).Select(body.transform.GetChild).FirstOrDefault(child => child.gameObject.name == "HealthCanvas" && child.gameObject.activeSelf);
+            output.WriteLine(body.gameObject.name + " " + body.tag + " at " + body.transform.position + (canvas ? string.Format(CultureInfo.InvariantCulture, ", health bar {0:F2}", canvas.GetChild(0).localScale.x) : ""));
         }
         foreach (Animator animator in UnityEngine.Object.FindObjectsOfType<Animator>().Where(animator => animator.state != null))
         {
