@@ -1,6 +1,6 @@
 /*
  * Shows a full-screen ad at most once per whole minute, reading and saving the last-shown time
- * kept in Base; Start creates the ad and starts loading it.
+ * kept in Base; Start creates the ad and starts loading it, and each showing loads the next.
  */
 using UnityEngine;
 using GoogleMobileAds.Api;
@@ -35,6 +35,7 @@ public class BBanner : MonoBehaviour {
 				// The time is stamped only when an ad actually showed.
 				Base.instance.adsTime = System.DateTime.Now;
 				Base.instance.Save ();
+				RequestInterstitial();
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the Google Mobile Ads plug-in: no ad service is reached. LoadAd marks an
- * interstitial loaded at once; Show counts the showing and writes a line saying so.
+ * interstitial loaded at once; Show counts the showing, writes a line saying so and, as an
+ * interstitial is shown only once, leaves it no longer loaded.
  */
 using System;
 
@@ -49,6 +50,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             shown++;
+            loaded = false;
             Console.WriteLine("ad: interstitial " + adUnitId + " shown (stand-in)");
         }
     }
