@@ -207,9 +207,9 @@ public class MoveSM : MonoBehaviour
             shipHealt = 0;
 
 
-        // shipHealt starts at 1, so one shell sinks it; extra hits push it below 0 and skip this
-        // block, so the score is added only once.
-        if (shipHealt == 0)
+        // shipHealt starts at 1, so one shell sinks it; a sinking ship skips this block, so the
+        // score is added only once.
+        if (shipHealt == 0 && shipDestroyStatus == false)
         {
             // The sinking count is kept across sessions under the "Result" key, starting from 0
             // when unset.

@@ -336,9 +336,9 @@ public class MoveShip : MonoBehaviour
             shipHealt = 0;
             audio.Play();
         }
-        // Checked after every trigger contact. The kill adds 1 to the Result integer stored in
-        // PlayerPrefs.
-        if (shipHealt <= 0)
+        // Checked after every trigger contact until the ship sinks. The kill adds 1 to the Result
+        // integer stored in PlayerPrefs.
+        if (shipHealt <= 0 && shipDestroyStatus == false)
         {
             sHealtBarCanvas.SetActive(false);
 

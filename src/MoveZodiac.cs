@@ -144,7 +144,7 @@ public class MoveZodiac : MonoBehaviour
         {
             zHealt = 0;
         }
-        if (zHealt == 0)
+        if (zHealt == 0 && zDestroyStatus == false)
         {
             // Adds 1 to the Result integer in PlayerPrefs and starts the 3-second removal.
             resultZodiac = 1 + PlayerPrefs.GetInt("Result");

@@ -86,6 +86,8 @@ public class EnemyTests
         Play.Do("click Fire;wait 2");
         Assert.Equal(1, PlayerPrefs.GetInt("Result"));
         Assert.False(bar.activeSelf);
+        Touch(ship, "PMine");
+        Assert.Equal(1, PlayerPrefs.GetInt("Result"));
         Assert.Equal(ship.position + ship.rotation * new Vector3(5, 1, 0), GameObject.Find("Fire(Clone)").transform.position);
         float y = ship.position.y;
         Play.Do("wait 1");
@@ -167,12 +169,11 @@ public class EnemyTests
         Play.Start("Level1");
         Play.Until(() => Play.All<MoveZodiac>().Any());
         Transform boat = Play.All<MoveZodiac>()[0].transform;
-        GameObject shell = new GameObject("Shell") { tag = "PTail" };
-        shell.AddComponent<Collider>();
-        shell.transform.position = boat.position;
-        Play.Do("wait 0.1");
+        Touch(boat, "PTail");
         Assert.Equal(1, PlayerPrefs.GetInt("Result"));
-        Play.Do("wait 2.8");
+        Touch(boat, "PMine");
+        Assert.Equal(1, PlayerPrefs.GetInt("Result"));
+        Play.Do("wait 2.7");
         Assert.True(boat.position.y < 1);
         Play.Do("wait 0.2");
         Assert.False(boat);
@@ -197,6 +198,15 @@ public class EnemyTests
         float[] heights = enemies.Select(enemy => enemy.position.y).ToArray();
         Play.Do("wait 2");
         Assert.All(enemies.Zip(heights), sinking => Assert.True(sinking.First.position.y < sinking.Second));
+    }
+
+    // Puts an object with the tag against the enemy for a moment.
+    static void Touch(Transform enemy, string tag)
+    {
+        GameObject touching = new GameObject(tag) { tag = tag };
+        touching.AddComponent<Collider>();
+        touching.transform.position = enemy.position;
+        Play.Do("wait 0.1");
     }
 
     // Turns the cannon onto the target with the arrow buttons.
