@@ -34,9 +34,9 @@ public class CSpawn : MonoBehaviour {
     private int positionNumber;
 
     private int shipCreateNumber;
-    private int shipCreateNumberTemp;
+    private int shipCreateNumberTemp = -1;
 
-    private int positionNumberTemp;
+    private int positionNumberTemp = -1;
 
     private float SspawnTimer;
     private float SspawnTimerTime;

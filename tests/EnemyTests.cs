@@ -155,7 +155,7 @@ public class EnemyTests
         Assert.Equal(0, boat.forward.z, 4);
         Assert.True(Play.Until(() => Play.All<ZTail>().Any(), 10));
         Assert.InRange(Vector3.Distance(boat.position, Vector3.zero), 50, 100);
-        Play.Until(() => Vector3.Distance(boat.position, Vector3.zero) < 35, 10);
+        Play.Until(() => Vector3.Distance(boat.position, Vector3.zero) < 50, 10);
         Assert.NotEqual(0, boat.forward.z, 2);
         float x = 0;
         Play.Until(() => { x = boat ? boat.position.x : x; return !boat; }, 20);
