@@ -60,7 +60,7 @@ public class CShip : MonoBehaviour
                 if (cannon01)
                 {
                     Vector3 tailPosi01 = cannon01.transform.rotation * new Vector3(0, 0, 2.0f);
-                    GameObject tailObj01 = Instantiate(tail, cannon01.transform.position + tailPosi01, Quaternion.identity) as GameObject;
+                    GameObject tailObj01 = Instantiate(tail, cannon01.transform.position + tailPosi01, Quaternion.identity);
                     Rigidbody tailRigidbody01 = tailObj01.GetComponent<Rigidbody>();
                     tailRigidbody01.AddForce(cannon01.forward * 5000);
                 }
@@ -70,7 +70,7 @@ public class CShip : MonoBehaviour
                     targetNumX = Random.Range(0, 0);
                     targetNumY = Random.Range(0, 0);
                     Vector3 tailPosi02 = cannon02.transform.rotation * new Vector3(0, 0, 2.0f);
-                    GameObject tailObj02 = Instantiate(tail, cannon02.transform.position + tailPosi02, Quaternion.identity) as GameObject;
+                    GameObject tailObj02 = Instantiate(tail, cannon02.transform.position + tailPosi02, Quaternion.identity);
                     Rigidbody tailRigidbody02 = tailObj02.GetComponent<Rigidbody>();
                     tailRigidbody02.AddForce(cannon02.forward * 5000);
                 }

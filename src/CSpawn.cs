@@ -128,7 +128,7 @@ public class CSpawn : MonoBehaviour {
         // Nothing is spawned when something tagged Ship01 is already in the lane, so ships do not
         // stack on one spawn point.
         if (Physics.Raycast(ray, out hit, 300f) && hit.transform.tag == "Ship01") { return; }
-        GameObject obj = Instantiate(_mship, _mShipPosition[positionNumber].position + new Vector3(0,1,0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(_mship, _mShipPosition[positionNumber].position + new Vector3(0,1,0), Quaternion.identity);
         obj.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
         // The spawn is raised by one unit and then moved straight to height 0.1, so only this
         // final position matters.
@@ -147,7 +147,7 @@ public class CSpawn : MonoBehaviour {
         // appears twice in a row; with a single prefab, only the first spawn can pass.
         if (shipCreateNumberTemp == shipCreateNumber) { return; }
         shipCreateNumberTemp = shipCreateNumber;
-        GameObject obj = Instantiate(_ship[shipCreateNumber], _shipPosition[positionNumber].position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(_ship[shipCreateNumber], _shipPosition[positionNumber].position, Quaternion.identity);
         obj.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
         obj.transform.position = new Vector3(_shipPosition[positionNumber].position.x, 1f, _shipPosition[positionNumber].position.z);
     }

@@ -85,7 +85,7 @@ public class Cannon : MonoBehaviour
             // muzzle wherever the barrel points.
             Instantiate(Exp05, _cannon.transform.position + _cannon.transform.rotation * new Vector3(0, 2.2f, 8.0f), Quaternion.identity);
             Vector3 tailPosi = _cannon.transform.rotation * new Vector3(-0.2f, 2f, 10.0f);
-            GameObject tailObj = Instantiate(tail, _cannon.transform.position + tailPosi, Quaternion.identity) as GameObject;
+            GameObject tailObj = Instantiate(tail, _cannon.transform.position + tailPosi, Quaternion.identity);
             Rigidbody tailRigidbody = tailObj.GetComponent<Rigidbody>();
             // The force uses the default ForceMode.Force, so the shell's speed depends on its
             // Rigidbody mass.

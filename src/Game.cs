@@ -269,9 +269,9 @@ public class Game : MonoBehaviour {
                 }
                 // Each step fires three shells from one point with forces of 4000, 4500 and 5000,
                 // so they land at staggered ranges.
-                GameObject tailFire1 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity) as GameObject;
-                GameObject tailFire2 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity) as GameObject;
-                GameObject tailFire3 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity) as GameObject;
+                GameObject tailFire1 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity);
+                GameObject tailFire2 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity);
+                GameObject tailFire3 = Instantiate(tailAll, _cannon.transform.position + offset, Quaternion.identity);
                 Rigidbody rb01 = tailFire1.GetComponent<Rigidbody>();
                 rb01.AddForce(_cannon.forward * 4000f);
                 Rigidbody rb02 = tailFire2.GetComponent<Rigidbody>();
@@ -395,7 +395,7 @@ public class Game : MonoBehaviour {
             _fireObjAnim.Play("Fire");
             Instantiate(Exp05, _cannon.transform.position + _cannon.transform.rotation * new Vector3(0f, 2.5f, 8f), Quaternion.identity);
             Vector3 Pos = _cannon.transform.rotation * new Vector3(-0.2f, 2f, 10);
-            GameObject tailFire = Instantiate(tail, _cannon.transform.position + Pos, Quaternion.identity) as GameObject;
+            GameObject tailFire = Instantiate(tail, _cannon.transform.position + Pos, Quaternion.identity);
             Rigidbody rb = tailFire.GetComponent<Rigidbody>();
             rb.AddForce(_cannon.forward * tailVelocity);
             fireButtonStatus = false;

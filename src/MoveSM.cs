@@ -174,13 +174,13 @@ public class MoveSM : MonoBehaviour
             if (CShip01)
             {
                 Vector3 tailPosi = C01.rotation * new Vector3(0, 0, 2.0f);
-                GameObject tailObj = Instantiate(tail, C01.position + tailPosi, Quaternion.identity) as GameObject;
+                GameObject tailObj = Instantiate(tail, C01.position + tailPosi, Quaternion.identity);
                 Rigidbody tailRigidbody = tailObj.GetComponent<Rigidbody>();
                 tailRigidbody.AddForce(C01.forward * tileSpeed);
                 Instantiate(_fireCExp, C01.position + C01.rotation * new Vector3(0, 0, 4f), Quaternion.identity);
 
                 Vector3 tailPosi02 = C02.rotation * new Vector3(0, 0, 2.0f);
-                GameObject tailObj02 = Instantiate(tail, C02.position + tailPosi02, Quaternion.identity) as GameObject;
+                GameObject tailObj02 = Instantiate(tail, C02.position + tailPosi02, Quaternion.identity);
                 Rigidbody tailRigidbody02 = tailObj02.GetComponent<Rigidbody>();
                 tailRigidbody02.AddForce(C02.forward * tileSpeed);
                 Instantiate(_fireCExp, C02.position + C02.rotation * new Vector3(0, 0, 4f), Quaternion.identity);
@@ -228,7 +228,7 @@ public class MoveSM : MonoBehaviour
         if (!ShipFire01)
         {
 
-            ShipFire01 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(1, 1, 0), Quaternion.identity) as GameObject;
+            ShipFire01 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(1, 1, 0), Quaternion.identity);
         }
 
         // The wreck stays for 15 seconds to sink and burn before it and its fire are removed.

@@ -242,14 +242,14 @@ public class MoveShip : MonoBehaviour
                         // axis and is pushed with tileSpeed; the flash spawns 4 units ahead. The
                         // other pairs repeat this for their two muzzles.
                         Vector3 tailPos = C01.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail = Instantiate(tail, C01.position + tailPos, Quaternion.identity) as GameObject;
+                        GameObject bulletTail = Instantiate(tail, C01.position + tailPos, Quaternion.identity);
                         Rigidbody rbTail = bulletTail.GetComponent<Rigidbody>();
                         rbTail.AddForce(C01.forward * tileSpeed);
                         Instantiate(_fireCExp, C01.position + C01.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
 
                         Vector3 tailPos2 = C02.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail2 = Instantiate(tail, C02.position + tailPos2, Quaternion.identity) as GameObject;
+                        GameObject bulletTail2 = Instantiate(tail, C02.position + tailPos2, Quaternion.identity);
                         Rigidbody rbTail2 = bulletTail2.GetComponent<Rigidbody>();
                         rbTail2.AddForce(C02.forward * tileSpeed);
                         Instantiate(_fireCExp, C02.position + C02.rotation * new Vector3(0, 0, 4), Quaternion.identity);
@@ -261,13 +261,13 @@ public class MoveShip : MonoBehaviour
                     if (fireCannonNumber == 2)
                     {
                         Vector3 tailPos3 = C03.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail3 = Instantiate(tail, C03.position + tailPos3, Quaternion.identity) as GameObject;
+                        GameObject bulletTail3 = Instantiate(tail, C03.position + tailPos3, Quaternion.identity);
                         Rigidbody rbTail3 = bulletTail3.GetComponent<Rigidbody>();
                         rbTail3.AddForce(C03.forward * tileSpeed);
                         Instantiate(_fireCExp, C03.position + C03.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos4 = C04.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail4 = Instantiate(tail, C04.position + tailPos4, Quaternion.identity) as GameObject;
+                        GameObject bulletTail4 = Instantiate(tail, C04.position + tailPos4, Quaternion.identity);
                         Rigidbody rbTail4 = bulletTail4.GetComponent<Rigidbody>();
                         rbTail4.AddForce(C04.forward * tileSpeed);
                         Instantiate(_fireCExp, C04.position + C04.rotation * new Vector3(0, 0, 4), Quaternion.identity);
@@ -281,13 +281,13 @@ public class MoveShip : MonoBehaviour
                     if (turnShipStatus == true && fireCannonNumber == 3)
                     {
                         Vector3 tailPos3 = C05.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail3 = Instantiate(tail, C05.position + tailPos3, Quaternion.identity) as GameObject;
+                        GameObject bulletTail3 = Instantiate(tail, C05.position + tailPos3, Quaternion.identity);
                         Rigidbody rbTail3 = bulletTail3.GetComponent<Rigidbody>();
                         rbTail3.AddForce(C05.forward * tileSpeed);
                         Instantiate(_fireCExp, C05.position + C05.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos4 = C06.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail4 = Instantiate(tail, C06.position + tailPos4, Quaternion.identity) as GameObject;
+                        GameObject bulletTail4 = Instantiate(tail, C06.position + tailPos4, Quaternion.identity);
                         Rigidbody rbTail4 = bulletTail4.GetComponent<Rigidbody>();
                         rbTail4.AddForce(C06.forward * tileSpeed);
                         Instantiate(_fireCExp, C06.position + C06.rotation * new Vector3(0, 0, 4), Quaternion.identity);
@@ -298,13 +298,13 @@ public class MoveShip : MonoBehaviour
                     if (turnShipStatus == true && fireCannonNumber == 4)
                     {
                         Vector3 tailPos5 = C07.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail5 = Instantiate(tail, C07.position + tailPos5, Quaternion.identity) as GameObject;
+                        GameObject bulletTail5 = Instantiate(tail, C07.position + tailPos5, Quaternion.identity);
                         Rigidbody rbTail5 = bulletTail5.GetComponent<Rigidbody>();
                         rbTail5.AddForce(C07.forward * tileSpeed);
                         Instantiate(_fireCExp, C07.position + C07.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos6 = C08.rotation * new Vector3(0, 0, 2f);
-                        GameObject bulletTail6 = Instantiate(tail, C08.position + tailPos6, Quaternion.identity) as GameObject;
+                        GameObject bulletTail6 = Instantiate(tail, C08.position + tailPos6, Quaternion.identity);
                         Rigidbody rbTail6 = bulletTail6.GetComponent<Rigidbody>();
                         rbTail6.AddForce(C08.forward * tileSpeed);
                         Instantiate(_fireCExp, C08.position + C08.rotation * new Vector3(0, 0, 4), Quaternion.identity);
@@ -359,15 +359,15 @@ public class MoveShip : MonoBehaviour
     {
         if (ShipFire01 == null)
         {
-            ShipFire01 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(7f, 1, 0), Quaternion.identity) as GameObject;
+            ShipFire01 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(7f, 1, 0), Quaternion.identity);
         }
         if (ShipFire02 == null)
         {
-            ShipFire02 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+            ShipFire02 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(0, 1, 0), Quaternion.identity);
         }
         if (ShipFire03 == null)
         {
-            ShipFire03 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(-7f, 1, 0), Quaternion.identity) as GameObject;
+            ShipFire03 = Instantiate(ShipFire, transform.position + transform.rotation * new Vector3(-7f, 1, 0), Quaternion.identity);
         }
 
         yield return new WaitForSeconds(15f);

@@ -125,7 +125,7 @@ public class MoveZodiac : MonoBehaviour
             Instantiate(_fireCExp, WFire.position + WFire.rotation * new Vector3(0.2f, 0, 2f), Quaternion.identity);
 
             Vector3 posWFire = WFire.rotation * new Vector3(0, 0, 1.5f);
-            GameObject bullet01 = Instantiate(tail, WFire.position + posWFire, Quaternion.identity) as GameObject;
+            GameObject bullet01 = Instantiate(tail, WFire.position + posWFire, Quaternion.identity);
             Rigidbody rb = bullet01.GetComponent<Rigidbody>();
             rb.AddForce(WFire.forward * tileSpeed);
 
