@@ -24,9 +24,8 @@ public class BBanner : MonoBehaviour {
 
 	public void ShowAds()
 	{
-		System.DateTime temp = System.DateTime.Now;
 		// Casting to int truncates, so 59 seconds gives 0 and blocks the ad.
-		int checkTimeDif = (int)(temp - Base.instance.adsTime).TotalMinutes;
+		int checkTimeDif = (int)(System.DateTime.Now - Base.instance.adsTime).TotalMinutes;
 		if (checkTimeDif >= 1) 
 		{
 			if (interstitial.IsLoaded())

@@ -41,7 +41,7 @@ public class CShip : MonoBehaviour
             // and LookAt throws.
             target = GameObject.Find("Weapon");
 
-            cannonShip.transform.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z));
+            cannonShip.transform.LookAt(target.transform.position);
         }
 
         public void FireCannon()

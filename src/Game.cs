@@ -458,8 +458,8 @@ public class Game : MonoBehaviour {
         // +10.
         if(repeairHealtStatus + repPoints > 100f )
         {
-            float what = repeairHealtStatus + repPoints - 100;
-            repPoints = repPoints - what;
+            float excess = repeairHealtStatus + repPoints - 100;
+            repPoints = repPoints - excess;
             float newResult = repPoints + repeairHealtStatus;
             PlayerPrefs.SetFloat("PlayerHealt", newResult);
         }
@@ -484,12 +484,11 @@ public class Game : MonoBehaviour {
         {
             coinsShowText.text = "YOU HAVE WON " + LSController.instance.coins + " GOLD";
             Base.instance.gameCoins = Base.instance.gameCoins + LSController.instance.coins;
-            // levels[temp] reaches index 9 at most, so the saved levels array needs at least ten
-            // entries.
+            // The next level's index reaches 9 at most, so the saved levels array needs at least
+            // ten entries.
             if(LSController.instance.level <= 8)
             {
-                int temp = LSController.instance.level + 1;
-                Base.instance.levels[temp] = true;
+                Base.instance.levels[LSController.instance.level + 1] = true;
             }
             // The coins and unlock are saved once, before the leftover effects are cleared.
             Base.instance.Save();

@@ -154,7 +154,7 @@ public class MoveSM : MonoBehaviour
         target = GameObject.Find("Weapon");
         if (CShip01)
         {
-            CShip01.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z));
+            CShip01.LookAt(target.transform.position);
 
 
         }

@@ -210,10 +210,10 @@ public class MoveShip : MonoBehaviour
     {
         target = GameObject.Find("Weapon");
 
-        if (CShip01 != null) { CShip01.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z)); }
-        if (CShip02 != null) { CShip02.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z)); }
-        if (CShip03 != null) { CShip03.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z)); }
-        if (CShip04 != null) { CShip04.LookAt(new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z)); }
+        if (CShip01 != null) { CShip01.LookAt(target.transform.position); }
+        if (CShip02 != null) { CShip02.LookAt(target.transform.position); }
+        if (CShip03 != null) { CShip03.LookAt(target.transform.position); }
+        if (CShip04 != null) { CShip04.LookAt(target.transform.position); }
     }
     /// <summary>
     /// Counts fireTimer down. When it runs out, Random.Range(1, 5) rolls 1 to 4 and the matching
