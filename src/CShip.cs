@@ -6,7 +6,7 @@ public class CShip : MonoBehaviour
         /// The first CShip to run Start becomes the static reference; later instances leave it
         /// unchanged.
         /// </summary>
-        public static CShip CShipclone;
+        public static CShip instance;
         [SerializeField] Transform cannonShip;
         [SerializeField] Transform cannon01, cannon02;
         [SerializeField] GameObject tail;
@@ -24,9 +24,9 @@ public class CShip : MonoBehaviour
 
         void Start()
         {
-            if (CShipclone == null)
+            if (instance == null)
             {
-                CShipclone = this;
+                instance = this;
             }
         }
 

@@ -42,7 +42,7 @@ public class CSpawn : MonoBehaviour {
     private float SspawnTimerTime;
 
     private float MSspawnTimer;
-    private float MSpawnTimerTime;
+    private float MSspawnTimerTime;
 
     private float ZspawnTimer;
     private float ZspawnTimerTime;
@@ -62,7 +62,7 @@ public class CSpawn : MonoBehaviour {
         PspawnTimer = LSController.instance.planeSpawnTime;
         ZspawnTimer = LSController.instance.zodiacSpawnTime;
         SspawnTimerTime = LSController.instance.shipSpawnTime;
-        MSpawnTimerTime = LSController.instance.mShipSpawnTime;
+        MSspawnTimerTime = LSController.instance.mShipSpawnTime;
         PspawnTimerTime = LSController.instance.planeSpawnTime;
         ZspawnTimerTime = LSController.instance.zodiacSpawnTime;
 
@@ -77,7 +77,7 @@ public class CSpawn : MonoBehaviour {
         SspawnTimer -= Time.deltaTime;
         if(SspawnTimer <= 0) { CreateShip(); SspawnTimer = SspawnTimerTime; }
         MSspawnTimer -= Time.deltaTime;
-        if(MSspawnTimer <= 0) { CreateMShip(); MSspawnTimer = MSpawnTimerTime; }
+        if(MSspawnTimer <= 0) { CreateMShip(); MSspawnTimer = MSspawnTimerTime; }
         ZspawnTimer -= Time.deltaTime;
         if (ZspawnTimer <= 0) { CreateZodiac(); ZspawnTimer = ZspawnTimerTime; }
         PspawnTimer -= Time.deltaTime;

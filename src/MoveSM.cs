@@ -12,23 +12,23 @@ public class MoveSM : MonoBehaviour
     [SerializeField] GameObject tail;
     GameObject target;
 
-    float tileSpeed = 5000, shipSpeed = 10, cannonSpeed = 5, cannonRot;
+    float tailSpeed = 5000, shipSpeed = 10, cannonSpeed = 5, cannonRot;
     int fireCannonNumber, fireCannonNumberTemp;
     [SerializeField] ParticleSystem waterShip;
 
     float distance;
-    int getPoint;
+    int stopDistanceIndex;
     float shipRot;
     bool fireStatus;
     bool moveShipStop;
     bool turnShipStatus;
-    float getsPoints;
+    float stopDistance;
     bool shipDestroyStatus;
     int turnStatusNumber;
     /// <summary>
     /// Candidate stopping ranges; a ship halts when it is closer to "Weapon" than the value picked.
     /// </summary>
-    List<float> points = new List<float>() { 80, 100, 120, 140 };
+    List<float> stopDistances = new List<float>() { 80, 100, 120, 140 };
     [SerializeField] GameObject _fireCExp;
     int shipHealt = 1;
     [SerializeField] GameObject ShipFire;
@@ -54,13 +54,13 @@ public class MoveSM : MonoBehaviour
         if (turnStatusNumber == 3) { turnStatusNumber = 1; }
 
         distance = 0;
-        getPoint = Random.Range(0, 4);
+        stopDistanceIndex = Random.Range(0, 4);
         fireStatus = false;
 
 
 
-        // getPoint is 0..3, always a valid index into points.
-        getsPoints = points[getPoint];
+        // stopDistanceIndex is 0..3, always a valid index into stopDistances.
+        stopDistance = stopDistances[stopDistanceIndex];
 
     }
 
@@ -74,12 +74,12 @@ public class MoveSM : MonoBehaviour
 
         if (!shipDestroyStatus)
         {
-            // Once in range, getsPoints is raised to 500 so the check keeps passing and the ship
+            // Once in range, stopDistance is raised to 500 so the check keeps passing and the ship
             // keeps turning and firing instead of sailing on.
-            if (getsPoints > distance)
+            if (stopDistance > distance)
             {
 
-                getsPoints = 500;
+                stopDistance = 500;
                 // Mode 1 turns the ship broadside before firing; mode 2 fires at once.
                 if (turnStatusNumber == 1)
                 {
@@ -176,13 +176,13 @@ public class MoveSM : MonoBehaviour
                 Vector3 tailPosi = C01.rotation * new Vector3(0, 0, 2.0f);
                 GameObject tailObj = Instantiate(tail, C01.position + tailPosi, Quaternion.identity);
                 Rigidbody tailRigidbody = tailObj.GetComponent<Rigidbody>();
-                tailRigidbody.AddForce(C01.forward * tileSpeed);
+                tailRigidbody.AddForce(C01.forward * tailSpeed);
                 Instantiate(_fireCExp, C01.position + C01.rotation * new Vector3(0, 0, 4f), Quaternion.identity);
 
                 Vector3 tailPosi02 = C02.rotation * new Vector3(0, 0, 2.0f);
                 GameObject tailObj02 = Instantiate(tail, C02.position + tailPosi02, Quaternion.identity);
                 Rigidbody tailRigidbody02 = tailObj02.GetComponent<Rigidbody>();
-                tailRigidbody02.AddForce(C02.forward * tileSpeed);
+                tailRigidbody02.AddForce(C02.forward * tailSpeed);
                 Instantiate(_fireCExp, C02.position + C02.rotation * new Vector3(0, 0, 4f), Quaternion.identity);
             }
 

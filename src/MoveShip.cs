@@ -47,7 +47,7 @@ public class MoveShip : MonoBehaviour
     /// <summary>
     /// Force applied to each fired shell's Rigidbody along the firing cannon's forward direction.
     /// </summary>
-    private float tileSpeed = 5000;
+    private float tailSpeed = 5000;
 
     /// <summary>
     /// Pair number rolled for this volley; fireCannonNumberTemp keeps the previous roll so the same
@@ -65,22 +65,22 @@ public class MoveShip : MonoBehaviour
     private float shipSpeed = 8f;
     private float cannonRot;
     private float distance;
-    private int getPoint;
+    private int stopDistanceIndex;
     private float shipRot;
     private bool fireStatus;
     private bool moveShipStop;
     private bool turnShipStatus;
     /// <summary>
-    /// Active stop distance. It holds one of the values in points while approaching, then 500 once
-    /// reached, so the stop test in FixedUpdate stays true from then on.
+    /// Active stop distance. It holds one of the values in stopDistances while approaching, then
+    /// 500 once reached, so the stop test in FixedUpdate stays true from then on.
     /// </summary>
-    private float getsPoints;
+    private float stopDistance;
     private bool shipDestroyStatus;
     private int turnStatusNumber;
     /// <summary>
     /// Candidate stop distances; Start picks one with a random index from 0 to 3.
     /// </summary>
-    private List<float> points = new List<float>
+    private List<float> stopDistances = new List<float>
     {
         160f,
         180f,
@@ -115,7 +115,7 @@ public class MoveShip : MonoBehaviour
 
     /// <summary>
     /// Reads the fire interval and health from LSController.instance, so that object must already
-    /// exist. For example, a roll of 2 gives getsPoints 200, so the ship sails until it is within
+    /// exist. For example, a roll of 2 gives stopDistance 200, so the ship sails until it is within
     /// 200 units of Weapon. The health bar stays hidden until the turn finishes.
     /// </summary>
     private void Start()
@@ -127,9 +127,9 @@ public class MoveShip : MonoBehaviour
         audio = GetComponent<AudioSource>();
         audio.clip = destroySound;
         distance = 0f;
-        getPoint = Random.Range(0, 4);
+        stopDistanceIndex = Random.Range(0, 4);
         fireStatus = false;
-        getsPoints = points[getPoint];
+        stopDistance = stopDistances[stopDistanceIndex];
         sHealtBarCanvas.SetActive(false);
 
     }
@@ -140,11 +140,11 @@ public class MoveShip : MonoBehaviour
         distance = Vector3.Distance(transform.position, target.transform.position);
         if (shipDestroyStatus == false)
         {
-            // Once the ship is inside the stop distance, getsPoints becomes 500, which keeps it in
-            // this branch on every later step even if the distance changes.
-            if (getsPoints > distance)
+            // Once the ship is inside the stop distance, stopDistance becomes 500, which keeps it
+            // in this branch on every later step even if the distance changes.
+            if (stopDistance > distance)
             {
-                getsPoints = 500f;
+                stopDistance = 500f;
                 // Order matters: the ship turns first, and FireCannon runs only after
                 // TurnShipPosition has set fireStatus at the end of the turn.
                 TurnShipPosition();
@@ -239,19 +239,19 @@ public class MoveShip : MonoBehaviour
                     if (fireCannonNumber == 1)
                     {
                         // The shell spawns 2 units ahead of the muzzle along the cannon's forward
-                        // axis and is pushed with tileSpeed; the flash spawns 4 units ahead. The
+                        // axis and is pushed with tailSpeed; the flash spawns 4 units ahead. The
                         // other pairs repeat this for their two muzzles.
                         Vector3 tailPos = C01.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail = Instantiate(tail, C01.position + tailPos, Quaternion.identity);
                         Rigidbody rbTail = bulletTail.GetComponent<Rigidbody>();
-                        rbTail.AddForce(C01.forward * tileSpeed);
+                        rbTail.AddForce(C01.forward * tailSpeed);
                         Instantiate(_fireCExp, C01.position + C01.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
 
                         Vector3 tailPos2 = C02.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail2 = Instantiate(tail, C02.position + tailPos2, Quaternion.identity);
                         Rigidbody rbTail2 = bulletTail2.GetComponent<Rigidbody>();
-                        rbTail2.AddForce(C02.forward * tileSpeed);
+                        rbTail2.AddForce(C02.forward * tailSpeed);
                         Instantiate(_fireCExp, C02.position + C02.rotation * new Vector3(0, 0, 4), Quaternion.identity);
                     }
                 }
@@ -263,13 +263,13 @@ public class MoveShip : MonoBehaviour
                         Vector3 tailPos3 = C03.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail3 = Instantiate(tail, C03.position + tailPos3, Quaternion.identity);
                         Rigidbody rbTail3 = bulletTail3.GetComponent<Rigidbody>();
-                        rbTail3.AddForce(C03.forward * tileSpeed);
+                        rbTail3.AddForce(C03.forward * tailSpeed);
                         Instantiate(_fireCExp, C03.position + C03.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos4 = C04.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail4 = Instantiate(tail, C04.position + tailPos4, Quaternion.identity);
                         Rigidbody rbTail4 = bulletTail4.GetComponent<Rigidbody>();
-                        rbTail4.AddForce(C04.forward * tileSpeed);
+                        rbTail4.AddForce(C04.forward * tailSpeed);
                         Instantiate(_fireCExp, C04.position + C04.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                     }
@@ -283,13 +283,13 @@ public class MoveShip : MonoBehaviour
                         Vector3 tailPos3 = C05.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail3 = Instantiate(tail, C05.position + tailPos3, Quaternion.identity);
                         Rigidbody rbTail3 = bulletTail3.GetComponent<Rigidbody>();
-                        rbTail3.AddForce(C05.forward * tileSpeed);
+                        rbTail3.AddForce(C05.forward * tailSpeed);
                         Instantiate(_fireCExp, C05.position + C05.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos4 = C06.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail4 = Instantiate(tail, C06.position + tailPos4, Quaternion.identity);
                         Rigidbody rbTail4 = bulletTail4.GetComponent<Rigidbody>();
-                        rbTail4.AddForce(C06.forward * tileSpeed);
+                        rbTail4.AddForce(C06.forward * tailSpeed);
                         Instantiate(_fireCExp, C06.position + C06.rotation * new Vector3(0, 0, 4), Quaternion.identity);
                     }
                 }
@@ -300,13 +300,13 @@ public class MoveShip : MonoBehaviour
                         Vector3 tailPos5 = C07.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail5 = Instantiate(tail, C07.position + tailPos5, Quaternion.identity);
                         Rigidbody rbTail5 = bulletTail5.GetComponent<Rigidbody>();
-                        rbTail5.AddForce(C07.forward * tileSpeed);
+                        rbTail5.AddForce(C07.forward * tailSpeed);
                         Instantiate(_fireCExp, C07.position + C07.rotation * new Vector3(0, 0, 4), Quaternion.identity);
 
                         Vector3 tailPos6 = C08.rotation * new Vector3(0, 0, 2f);
                         GameObject bulletTail6 = Instantiate(tail, C08.position + tailPos6, Quaternion.identity);
                         Rigidbody rbTail6 = bulletTail6.GetComponent<Rigidbody>();
-                        rbTail6.AddForce(C08.forward * tileSpeed);
+                        rbTail6.AddForce(C08.forward * tailSpeed);
                         Instantiate(_fireCExp, C08.position + C08.rotation * new Vector3(0, 0, 4), Quaternion.identity);
                     }
                 }

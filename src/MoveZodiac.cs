@@ -20,13 +20,13 @@ public class MoveZodiac : MonoBehaviour
     private GameObject tail;
     public float zSpeed = 40f;
     private float distance;
-    private float posV;
-    private float tileSpeed = 6000;
+    private float turnAngle;
+    private float tailSpeed = 6000;
     /// <summary>
     /// A single PTail hit brings this to zero.
     /// </summary>
     private int zHealt = 1;
-    private int turnGoodNum;
+    private int turnDirection;
     private GameObject target;
     private bool zDestroyStatus;
     private float posY;
@@ -46,17 +46,17 @@ public class MoveZodiac : MonoBehaviour
         fireTimerTime = LSController.instance.zodiacFireTime;
 
 
-        // The exact spawn x picks the veer direction. An x of 30 or 10 gives turnGoodNum 1, so the
-        // yaw decreases. An x of 0, -10 or -30, or any other value, leaves it at 0, so the yaw
-        // increases.
+        // The exact spawn x picks the veer direction. An x of 30 or 10 gives turnDirection 1, so
+        // the yaw decreases. An x of 0, -10 or -30, or any other value, leaves it at 0, so the
+        // yaw increases.
         if (this.transform.position.x == 30 || this.transform.position.x == 10)
         {
-            turnGoodNum = 1;
+            turnDirection = 1;
         }
         else
             if (this.transform.position.x == 0 || this.transform.position.x == -10 || this.transform.position.x == -30)
         {
-            turnGoodNum = 0;
+            turnDirection = 0;
         }
         audio = GetComponent<AudioSource>();
         audio.clip = destroySound;
@@ -78,15 +78,15 @@ public class MoveZodiac : MonoBehaviour
             if (distance < 70 && distance > 35)
             {
 
-                if (turnGoodNum == 0)
+                if (turnDirection == 0)
                 {
-                    // posV changes by 10 degrees per second inside the band and keeps its value
-                    // after the band, so the boat holds its new heading.
-                    posV += 10 * Time.deltaTime;
+                    // turnAngle changes by 10 degrees per second inside the band and keeps its
+                    // value after the band, so the boat holds its new heading.
+                    turnAngle += 10 * Time.deltaTime;
                 }
-                else if (turnGoodNum == 1)
+                else if (turnDirection == 1)
                 {
-                    posV -= 10 * Time.deltaTime;
+                    turnAngle -= 10 * Time.deltaTime;
                 }
             }
 
@@ -95,7 +95,7 @@ public class MoveZodiac : MonoBehaviour
                 Destroy(this.gameObject);
             }
 
-            transform.rotation = Quaternion.Euler(0, 90 + posV, 0);
+            transform.rotation = Quaternion.Euler(0, 90 + turnAngle, 0);
             transform.Translate(new Vector3(zSpeed * Time.deltaTime, 0, 0));
         }
         else
@@ -103,7 +103,7 @@ public class MoveZodiac : MonoBehaviour
             // posY grows more negative by 0.025 per second and is used directly as the vertical
             // move on each step, so the boat sinks faster and faster.
             posY -= 0.1f * Time.deltaTime / 4;
-            transform.rotation = Quaternion.Euler(0, 90 + posV, 0);
+            transform.rotation = Quaternion.Euler(0, 90 + turnAngle, 0);
             transform.Translate(new Vector3(zSpeed * Time.deltaTime, posY, 0));
         }
 
@@ -113,7 +113,7 @@ public class MoveZodiac : MonoBehaviour
     /// <summary>
     /// Aims WFire at Weapon on every step in range but fires only when the countdown runs out. The
     /// flash appears 2 units ahead, and the shell spawns 1.5 units ahead and is pushed with
-    /// tileSpeed.
+    /// tailSpeed.
     /// </summary>
     private void ZodiacFire()
     {
@@ -127,7 +127,7 @@ public class MoveZodiac : MonoBehaviour
             Vector3 posWFire = WFire.rotation * new Vector3(0, 0, 1.5f);
             GameObject bullet01 = Instantiate(tail, WFire.position + posWFire, Quaternion.identity);
             Rigidbody rb = bullet01.GetComponent<Rigidbody>();
-            rb.AddForce(WFire.forward * tileSpeed);
+            rb.AddForce(WFire.forward * tailSpeed);
 
             fireTimer = fireTimerTime;
         }
