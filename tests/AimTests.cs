@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J15 to J18: turning and firing the cannon, and the camera's limit.
+// Turning and firing the cannon, and the camera's limit.
 public class AimTests
 {
     [Fact]

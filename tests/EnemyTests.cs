@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J19 to J22: spawning, enemy ships, mid ships and boats.
+// Spawning, enemy ships, mid ships and boats.
 public class EnemyTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J5 to J14: Game, the level's buttons, win and loss.
+// Game, the level's buttons, win and loss.
 public class LevelTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J2 to J4: the menu scene.
+// The menu scene.
 public class MenuTests
 {
     [Fact]

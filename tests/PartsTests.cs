@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J23 to J25: a turret, the enemies' shells and the water.
+// A turret, the enemies' shells and the water.
 public class PartsTests
 {
     [Fact]

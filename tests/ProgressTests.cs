@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-// J1: Base keeps the player's progress.
+// Base keeps the player's progress.
 public class ProgressTests
 {
     [Fact]
