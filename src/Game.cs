@@ -452,7 +452,7 @@ public class Game : MonoBehaviour {
         float repPoints = 20f;
         repeairHealtStatus = PlayerPrefs.GetFloat("PlayerHealt");
         // At 100 or more health, repair does nothing and the cooldown is not restarted.
-        if (!(repeairHealtStatus < 100)) { return; }
+        if (repeairHealtStatus >= 100) { return; }
 
         // Healing is capped at 100; for example 90 health gains 10, not 20, and the popup shows
         // +10.
